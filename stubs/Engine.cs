@@ -128,7 +128,7 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Scripts()
         {
-            return Scene.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            return Scene.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
         }
 
         private static bool Runs(MonoBehaviour script)
