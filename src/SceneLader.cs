@@ -8,6 +8,7 @@ public class SceneLader : MonoBehaviour
     [SerializeField] private Image fadeImage;
     [SerializeField] private int doelSceneIndex = 1; // De index van de scène waarin je wilt overgaan
     [SerializeField] private float fadeSnelheid = 1f; // Pas naar wens aan
+    private bool isFading; // True once a key has started the fade
 
     private void Start()
     {
@@ -23,10 +24,10 @@ public class SceneLader : MonoBehaviour
     private void Update()
     {
         // Controleer op toetsenbordinvoer of andere gebeurtenissen waarbij je wilt dat er wordt overgegaan
-        if (Input.anyKeyDown)
+        if (Input.anyKeyDown && !isFading)
         {
-            // Runs on every key press. A press during the fade starts another coroutine alongside
-            // the first.
+            // Runs on the first key press only: a press during the fade starts no second coroutine.
+            isFading = true;
             StartCoroutine(FadeAndLoadScene());
         }
     }

@@ -62,7 +62,9 @@ public class JobTests
         var fade = FadeScene();
         Engine.Step(0.5f, true);
         Assert.Equal(0.25f, fade.color.a);
-        Engine.Step(0.5f);
+        // A second key during the fade starts no second fade.
+        Engine.Step(0.5f, true);
+        Assert.Equal(0.5f, fade.color.a);
         Engine.Step(0.5f);
         Engine.Step(0.5f);
         Assert.Equal(1f, fade.color.a);
