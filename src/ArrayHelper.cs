@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -11,7 +10,7 @@ using UnityEngine;
         /// </summary>
         public static T AddArrayElement<T>(ref T[] array) where T : new()
         {
-            return ArrayHelper.AddArrayElement<T>(ref array, Activator.CreateInstance<T>());
+            return AddArrayElement(ref array, new T());
         }
 
         /// <summary>
@@ -26,10 +25,10 @@ using UnityEngine;
                 array[0] = elToAdd;
                 return elToAdd;
             }
-            T[] array2 = new T[array.Length + 1];
-            array.CopyTo(array2, 0);
-            array2[array.Length] = elToAdd;
-            array = array2;
+            T[] newArray = new T[array.Length + 1];
+            array.CopyTo(newArray, 0);
+            newArray[array.Length] = elToAdd;
+            array = newArray;
             return elToAdd;
         }
 
@@ -43,16 +42,16 @@ using UnityEngine;
                 Debug.LogWarning("invalid index in DeleteArrayElement: " + index);
                 return;
             }
-            T[] array2 = new T[array.Length - 1];
+            T[] newArray = new T[array.Length - 1];
             int i;
             for (i = 0; i < index; i++)
             {
-                array2[i] = array[i];
+                newArray[i] = array[i];
             }
             for (i = index + 1; i < array.Length; i++)
             {
-                array2[i - 1] = array[i];
+                newArray[i - 1] = array[i];
             }
-            array = array2;
+            array = newArray;
         }
     }
