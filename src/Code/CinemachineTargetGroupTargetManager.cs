@@ -20,11 +20,10 @@ namespace Code
             targetGroup.RemoveMember(playerInput.transform);
         }
         
-        public bool IsPlayerInList(Transform playerInput)
+        public bool IsPlayerInList(Transform playerTransform)
         {
             // FindMember returns a negative index when the transform is not a member.
-            var val = targetGroup.FindMember(playerInput.transform);
-            return val >= 0;
+            return targetGroup.FindMember(playerTransform) >= 0;
         }
     }
 }
