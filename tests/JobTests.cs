@@ -44,7 +44,6 @@ public class JobTests
         return log.ToString();
     }
 
-    // Job 1
     private static Image FadeScene()
     {
         var lader = Make<SceneLader>();
@@ -87,7 +86,6 @@ public class JobTests
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
     }
 
-    // Job 2
     [Fact]
     public void PlayerColorFillsOneSlotOfEachPartAndTintsTheImage()
     {
@@ -115,7 +113,6 @@ public class JobTests
         Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 150f / 255f), image.color);
     }
 
-    // Job 3
     [Fact]
     public void ReadyMarkerFollowsReadyEachFrameAndCanBeHidden()
     {
@@ -134,7 +131,6 @@ public class JobTests
         Assert.False(image.enabled);
     }
 
-    // Job 4
     [Fact]
     public void PlayerJoinsAndLeavesTheTargetGroup()
     {
@@ -151,7 +147,7 @@ public class JobTests
         Assert.False(manager.IsPlayerInList(input.transform));
     }
 
-    // Job 5: the collider carries a Collectable and a PlayerInput whatever its tag.
+    // The collider carries a Collectable and a PlayerInput whatever its tag.
     private PlayerInput reported;
 
     private GameObject Touch(string tag)
@@ -184,7 +180,6 @@ public class JobTests
         Assert.Null(reported);
     }
 
-    // Job 6
     [Fact]
     public void HudSetsShowsAndHidesItsTexts()
     {
@@ -220,7 +215,6 @@ public class JobTests
         Make<MainGuiCanvasController>().ToggleDisableControls(true);
     }
 
-    // Job 7
     [Fact]
     public void BillboardTurnsWithTheMainCameraEachFrame()
     {
@@ -244,7 +238,6 @@ public class JobTests
         Assert.Contains("No main camera found!", Logged(() => Engine.Step(0.1f)));
     }
 
-    // Job 8
     [Fact]
     public void DriftGoesOutToRandomPointsNearTheStartAndBack()
     {
@@ -271,7 +264,7 @@ public class JobTests
         Assert.True(returns >= 3, returns + " returns");
     }
 
-    // Job 9: players at x = -4, 0, 4 in front of a camera at (0, 1, -10).
+    // Players at x = -4, 0, 4 in front of a camera at (0, 1, -10).
     private static Transform[] WinScreen(params float[] laughTimers)
     {
         var camera = Make<Camera>("Main Camera", "MainCamera");
@@ -338,7 +331,6 @@ public class JobTests
         Assert.Equal(new[] { false, true }, Laughing(players));
     }
 
-    // Job 10
     [Fact]
     public void ArrayHelperAppendsAndDeletes()
     {
